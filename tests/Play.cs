@@ -19,6 +19,12 @@ static class Play
     // The arena after the menu's Start button, its random choices seeded.
     public static void Arena(bool enemies = true, int seed = 0)
     {
+        // Frames meet fixed steps every 0.1 s: starting there, the frames without a FixedUpdate
+        // fall alike in every test.
+        while (System.Math.Abs(Time.time * 10 - System.Math.Round(Time.time * 10)) > 0.01)
+        {
+            Engine.Frame();
+        }
         foreach (KeyCode key in System.Enum.GetValues<KeyCode>())
         {
             Input.Release(key);

@@ -16,6 +16,7 @@ public class PlayerTests
         Assert.Equal(CharacterMovement.Directions.Forward, Play.Of<CharacterMovement>().lookingDirection);
         Assert.True(animator.GetBool("isMoving"));
         Assert.Equal(1, animator.GetFloat("movementZ"));
+        Assert.InRange(Play.Player.transform.forward.x, 0.99f, 1);
         Input.Release(KeyCode.W);
         Play.Hold(0.5f, KeyCode.A);
         Assert.InRange(Play.Player.transform.position.x, -2.7f, -2.3f);

@@ -40,13 +40,20 @@ public class SceneTests
     {
         bool quit = false;
         Application.quitting += () => quit = true;
+        bool menuShown()
+        {
+            return Object.FindObjectsOfType<Transform>().Any(t => t.name == "MainMenu");
+        }
         Scenes.Load("Scene");
+        Assert.True(menuShown());
         Assert.False(Play.Player.activeInHierarchy);
         Scenes.Menu.StartGame();
         Engine.Frame();
+        Assert.False(menuShown());
         Assert.True(Play.Player.activeInHierarchy);
         Assert.Equal("1 / 2", Scenes.WaveText.text);
         Scenes.Menu.EnableMenu();
+        Assert.True(menuShown());
         Assert.False(Play.Player.activeInHierarchy);
         Assert.False(Scenes.HealthBar.gameObject.activeInHierarchy);
         Scenes.Menu.Exit();
@@ -71,7 +78,10 @@ public class SceneTests
         Engine.Run(29.9f);
         Assert.Equal(first, looks());
         Engine.Run(0.2f);
-        Assert.NotEqual(first, looks());
+        string next = looks();
+        Assert.NotEqual(first, next);
+        Assert.Contains("True", first + next);
+        Assert.Contains("False", first + next);
     }
 
     // The Animator calls these when its state plays or ends; its controller is an asset, so the
