@@ -24,9 +24,10 @@ public static class Program
 
     static void play(string[] words)
     {
-        if (words.Length == 2 && words[0] == "click")
+        UIfunctions[] menu = Object.FindObjectsOfType<UIfunctions>();
+        if (words.Length == 2 && words[0] == "click" && menu.Length > 0)
         {
-            typeof(UIfunctions).GetMethod(words[1])?.Invoke(Object.FindObjectsOfType<UIfunctions>()[0], null);
+            typeof(UIfunctions).GetMethod(words[1])?.Invoke(menu[0], null);
             Engine.Frame();
             return;
         }

@@ -104,7 +104,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Space, A, D, F, H, J, K, L, S, W
+        Space, A, D, F, H, J, K, L, S, W
     }
 
     public static class Input
