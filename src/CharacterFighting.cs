@@ -92,7 +92,7 @@ public class CharacterFighting : MonoBehaviour
 
 
             characterMovement.CanMove = false;
-            punchLoadTime += Time.fixedDeltaTime;
+            punchLoadTime += Time.deltaTime;
             if (punchLoadTime >= neededLoadTime)
             {
                 // Do punch

@@ -33,6 +33,7 @@ public class CharacterHealth : MonoBehaviour
 
     public void inflictDamage(int dmg)
     {
+        if (health <= 0) return;
         health -= dmg;
         updateHealthBar();
 

@@ -175,7 +175,7 @@ public class CharacterMovement : MonoBehaviour
 
     private void CharacterBlock()
     {
-        if (movementSpeed != blockMoveSpeed) {
+        if (!animator.GetBool("isBlocking")) {
             oldMovementSpeed = movementSpeed;
         }
         movementSpeed = blockMoveSpeed;
@@ -185,7 +185,10 @@ public class CharacterMovement : MonoBehaviour
 
    public void CharacterSyringeEffect(float syringeTime, float syringeSpeed)
     {
-        oldMovementSpeed = movementSpeed;
+        if (syringeCurrentTime <= 0.0f)
+        {
+            oldMovementSpeed = movementSpeed;
+        }
 
         if (movementSpeed + syringeSpeed > maxMovementSpeed)
         {
@@ -198,6 +201,7 @@ public class CharacterMovement : MonoBehaviour
 
         syringeCurrentTime = syringeTime;
 
+        StopCoroutine("EndSyringeEffect");
         StartCoroutine("EndSyringeEffect");
 
 

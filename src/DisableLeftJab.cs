@@ -4,7 +4,7 @@ public class DisableLeftJab : StateMachineBehaviour
 {
     public override void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        if (stateInfo.normalizedTime >= stateInfo.length)
+        if (stateInfo.normalizedTime * stateInfo.length >= stateInfo.length)
         {
             animator.SetBool("isJabbing", false);
         }

@@ -30,7 +30,8 @@ public class EnemyTests
         enemy.GetComponent<CharacterHealth>().inflictDamage(100);
         Assert.True(enemy.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Dead"));
         Assert.False(enemy.GetComponent<EnemyAI>().enabled);
-        Engine.Run(0.1f);
+        Play.Hold(0.1f, KeyCode.Space);
+        Assert.Equal(0, Play.Hp(enemy));
         Assert.Equal(2, Object.FindObjectsOfType<EnemyAI>().Length);
         Engine.Run(4.8f);
         Assert.True(enemy != null);

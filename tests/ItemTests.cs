@@ -88,6 +88,13 @@ public class ItemTests
         Assert.Equal(8, Play.Of<CharacterMovement>().MovementSpeed);
         Engine.Run(1);
         Assert.Equal(5, Play.Of<CharacterMovement>().MovementSpeed);
+        Play.Pick(Play.Syringe);
+        Engine.Run(5);
+        Play.Pick(Play.Syringe);
+        Engine.Run(9.5f);
+        Assert.Equal(8, Play.Of<CharacterMovement>().MovementSpeed);
+        Engine.Run(1);
+        Assert.Equal(5, Play.Of<CharacterMovement>().MovementSpeed);
     }
 
     [Fact]

@@ -43,6 +43,9 @@ public class PlayerTests
         Engine.Frame();
         Assert.False(Play.Of<CharacterMovement>().IsBlocking);
         Assert.Equal(5, Play.Of<CharacterMovement>().MovementSpeed);
+        Play.Of<CharacterMovement>().MovementSpeed = 2;
+        Play.Hold(0.1f, KeyCode.H);
+        Assert.Equal(2, Play.Of<CharacterMovement>().MovementSpeed);
     }
 
     [Fact]
@@ -67,7 +70,9 @@ public class PlayerTests
         Engine.Run(1);
         Assert.True(Play.Of<Animator>().GetBool("isLoadingPunch"));
         Assert.False(Play.Of<CharacterMovement>().CanMove);
-        Engine.Run(7.5f);
+        Engine.Run(8.5f);
+        Assert.Equal(100, Play.Hp(enemy));
+        Engine.Run(1);
         Input.Release(KeyCode.F);
         Engine.Frame();
         Assert.Equal(60, Play.Hp(enemy));
@@ -92,7 +97,7 @@ public class PlayerTests
         enemy.GetComponent<EnemyAI>().isBlocking = true;
         Play.Hold(0.1f, KeyCode.Space);
         Assert.Equal(100, Play.Hp(enemy));
-        Play.Hold(8.5f, KeyCode.F);
+        Play.Hold(10.5f, KeyCode.F);
         Assert.Equal(80, Play.Hp(enemy));
     }
 

@@ -90,8 +90,8 @@ public class SceneTests
     public void AnimationsEndWhenTheirTimeRunsOut()
     {
         Animator animator = new GameObject("Boxer").AddComponent<Animator>();
-        var playing = new AnimatorStateInfo("Jab", 0.4f, 1f);
-        var over = new AnimatorStateInfo("Jab", 1f, 1f);
+        var playing = new AnimatorStateInfo("Jab", 0.6f, 0.5f);
+        var over = new AnimatorStateInfo("Jab", 1f, 0.5f);
         animator.SetBool("isJabbing", true);
         new DisableLeftJab().OnStateUpdate(animator, playing, 0);
         Assert.True(animator.GetBool("isJabbing"));
@@ -101,14 +101,17 @@ public class SceneTests
         new DisableLeftJab().OnStateExit(animator, over, 0);
         Assert.Equal(2, animator.GetInteger("jabCount"));
         animator.SetBool("isJabbing", true);
+        new DisableRightJab().OnStateUpdate(animator, playing, 0);
+        Assert.True(animator.GetBool("isJabbing"));
         new DisableRightJab().OnStateUpdate(animator, over, 0);
         new DisableRightJab().OnStateExit(animator, over, 0);
         Assert.False(animator.GetBool("isJabbing"));
         Assert.Equal(0, animator.GetInteger("jabCount"));
 
-        var nearlyOver = new AnimatorStateInfo("Punch", 0.6f, 1f);
+        var punching = new AnimatorStateInfo("Punch", 0.7f, 2.5f);
+        var nearlyOver = new AnimatorStateInfo("Punch", 0.8f, 2.5f);
         animator.SetBool("isPunchingAI", true);
-        new DisablePunch().OnStateUpdate(animator, playing, 0);
+        new DisablePunch().OnStateUpdate(animator, punching, 0);
         Assert.True(animator.GetBool("isPunchingAI"));
         new DisablePunch().OnStateUpdate(animator, nearlyOver, 0);
         Assert.False(animator.GetBool("isPunchingAI"));

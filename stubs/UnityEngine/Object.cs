@@ -285,6 +285,7 @@ namespace UnityEngine
         class Routine
         {
             public IEnumerator steps;
+            public string methodName;
             public int frame;
             public double time;
         }
@@ -302,7 +303,12 @@ namespace UnityEngine
 
         public void StartCoroutine(string methodName)
         {
-            StartCoroutine((IEnumerator)method(methodName).Invoke(this, null));
+            step(new Routine { steps = (IEnumerator)method(methodName).Invoke(this, null), methodName = methodName });
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            routines.RemoveAll(r => r.methodName == methodName);
         }
 
         internal bool running
