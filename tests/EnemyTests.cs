@@ -1,5 +1,4 @@
-// Jobs 12 to 14 of ../shared/jobs.md: health and death, the enemy's fight and the waves, and the
-// rules they rest on.
+// Health and death, the enemy's fight and the waves, and the rules they rest on.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,5 +1,5 @@
-// Jobs 7 to 11 of ../shared/jobs.md: pickups, fighting with items, healing, the syringe and the item
-// spawner, and the rules they rest on.
+// Pickups, fighting with items, healing, the syringe and the item spawner, and the rules they rest
+// on.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,5 +1,4 @@
-// Jobs 3 to 6 and 15 of ../shared/jobs.md: walking, blocking, the jab, the charged punch and the
-// emotes, and the rules they rest on.
+// Walking, blocking, the jab, the charged punch and the emotes, and the rules they rest on.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Jobs 1, 2, 16 and 17 of ../shared/jobs.md: the scenes, the menu, the crowd and the animations' ends.
+// The scenes, the menu, the crowd and the animations' ends.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
