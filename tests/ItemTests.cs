@@ -1,5 +1,4 @@
-// Pickups, fighting with items, healing, the syringe and the item spawner, and the rules they rest
-// on.
+// Pickups, fighting with items, healing, the syringe, the item spawner and the rules they rest on.
 using System.Linq;
 using UnityEngine;
 using Xunit;
